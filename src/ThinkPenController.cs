@@ -641,8 +641,7 @@ namespace ThinkPenSDK
                             break;
                     }
                     // Clearing returns to the "no packet open" state before the remainder is
-                    // parsed. This holds even if a handler throws, since the throw skips this
-                    // line, so buffer state after an error depends on Usb.
+                    // parsed. If a handler throws, the catch below clears the buffer instead.
                     Usb.ClearBuffer();
                     Log.GetInstance().WriteMessage("Buffer Cleared");
                 }
@@ -653,6 +652,7 @@ namespace ThinkPenSDK
             }
             catch (Exception ex)
             {
+                Usb.ClearBuffer();
                 switch (ex.Source)
                 {
                     case "GetDataType":                 //数据类型获取错误
@@ -726,11 +726,9 @@ namespace ThinkPenSDK
             {
                 return;
             }
-            // Called outside the try, so an unknown type byte escapes without the GetUNoteType
-            // wrapping in the catch below.
-            ReceiverCommandType intStatus = EnumDataConverter.GetUNoteType(btUNote[2]);
             try
             {
+                ReceiverCommandType intStatus = EnumDataConverter.GetUNoteType(btUNote[2]);
                 switch (intStatus)
                 {
                     case ReceiverCommandType.ConfigCallback:
