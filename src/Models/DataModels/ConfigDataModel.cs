@@ -73,13 +73,13 @@ namespace ThinkPenSDK.Models.DataModels
         }
 
         /// <summary>
-        /// Copies Channel plus the subtype's own field. The new object is created as T, so when T
-        /// is the base type and the source is a subtype, the casts here fail.
+        /// Copies Channel plus the subtype's own field. The new object is created as the source's
+        /// runtime type, so a subtype held in a base-typed variable stays that subtype.
         /// </summary>
         public static T Copy<T>(this T model)
             where T : ConfigDataModel
         {
-            T _model = Activator.CreateInstance<T>();
+            T _model = (T)Activator.CreateInstance(model.GetType());
             _model.Channel = model.Channel;
             if (model.GetType() == typeof(ControllerConfigDataModel))
             {
