@@ -65,7 +65,7 @@ namespace ThinkPenSDK
         /// </summary>
         private static ThinkPenController instance = null;
         private static object objLock = new object();
-        private ThinkPenSDK.Models.CommandModels.DeviceConfigCommandModel configModel = null;
+        private DeviceConfigCommandModel configModel = null;
         /// <summary>
         /// Selects the transport for every call: true uses Wifi, false uses Usb. Nothing shown sets
         /// it, so the USB path is the one taken.
@@ -697,11 +697,9 @@ namespace ThinkPenSDK
             }
             catch (Exception ex)
             {
-                string strSource = string.Empty;
                 switch (ex.Source)
                 {
                     case "ExecuteConfigData":
-                        strSource = ex.Message;
                         ex = Log.GetException(Log.NormalException.ExecuteControllerData, ex.Message);
                         break;
                     case "GetControlModeStatus": //分析控制模式错误
@@ -801,17 +799,16 @@ namespace ThinkPenSDK
             }
             catch (Exception ex)
             {
-                string strSource = string.Empty;
                 switch (ex.Source)
                 {
                     case "ExecuteConfigData":
                         ex = Log.GetException(Log.NormalException.ExecuteUNoteData, ex.Message);
                         break;
                     case "GetButtonType":
-                        ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteUNoteData, ex, (int)btUNote[3]);
+                        ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteUNoteData, ex, btUNote[3]);
                         break;
                     case "GetUNoteType":
-                        ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteUNoteData, ex, (int)btUNote[2]);
+                        ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteUNoteData, ex, btUNote[2]);
                         break;
                     default:
                         ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteUNoteData, ex);
@@ -833,7 +830,7 @@ namespace ThinkPenSDK
                 for (int i = 4; i < lstWrite.Count - 1; i += 4)
                 {
                     // Each coordinate is two 7-bit digits: hi*128+lo. Example: 3,10 gives 394.
-                    StylusPoint xPoint = new StylusPoint((double)(lstWrite[i] * 128 + lstWrite[i + 1]), (double)(lstWrite[i + 2] * 128 + lstWrite[i + 3]));
+                    StylusPoint xPoint = new StylusPoint(lstWrite[i] * 128 + lstWrite[i + 1], lstWrite[i + 2] * 128 + lstWrite[i + 3]);
                     if (WriteDataReceived != null)
                     {
                         Log.GetInstance().WriteMessage("Output Point：" + xPoint.X + "," + xPoint.Y);
@@ -897,16 +894,16 @@ namespace ThinkPenSDK
                 switch (ex.Source)
                 {
                     case "GetDataType":         //未知的数据类型
-                        ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteConfigData, ex, (int)lstConfig[0]);
+                        ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteConfigData, ex, lstConfig[0]);
                         break;
                     case "GetConfigType":       //未知的配置类型
                     case "AnalysisConfigType":  //分析配置类型错误
-                        ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteConfigData, ex, (int)lstConfig[2]);
+                        ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteConfigData, ex, lstConfig[2]);
                         break;
                     case "GetControlMode":      //未知的控制模式
                     case "AnalysisControlMode": //分析控制模式错误
                     case "GetUNumber":          //无效的设备编号
-                        ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteConfigData, ex, (int)lstConfig[1]);
+                        ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteConfigData, ex, lstConfig[1]);
                         break;
                     default:
                         ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteConfigData, ex);
