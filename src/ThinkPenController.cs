@@ -719,15 +719,15 @@ namespace ThinkPenSDK
             Log.GetInstance().WriteMessage("ExecuteUNoteData...");
             // Byte 1 is the receiver number; 0 means the packet is ignored without raising
             // anything.
-            int intSource = btUNote[1];
-            if (intSource < 1)
+            int intReceiverNumber = btUNote[1];
+            if (intReceiverNumber < 1)
             {
                 return;
             }
             try
             {
-                ReceiverCommandType intStatus = EnumDataConverter.GetUNoteType(btUNote[2]);
-                switch (intStatus)
+                ReceiverCommandType commandType = EnumDataConverter.GetUNoteType(btUNote[2]);
+                switch (commandType)
                 {
                     case ReceiverCommandType.ConfigCallback:
                     case ReceiverCommandType.ConfigApply:
@@ -750,11 +750,11 @@ namespace ThinkPenSDK
 
                         if (ReceiverDataReceived != null)
                         {
-                            Log.GetInstance().WriteMessage("Output ControllerExecute：" + intStatus);
+                            Log.GetInstance().WriteMessage("Output ControllerExecute：" + commandType);
                             ReceiverDataReceived(new ReceiverCommandModel()
                             {
-                                CommandType = intStatus,
-                                ReceiverNumber = intSource,
+                                CommandType = commandType,
+                                ReceiverNumber = intReceiverNumber,
                                 Button = btn,
                                 ChoiceNumber = btUNote[4]
                             });
@@ -767,15 +767,15 @@ namespace ThinkPenSDK
                         var strSelect = GetSelectInfo(btUNote);
                         var strAnswer = GetSelectAnswer(strSelect);
                         int intTime = GetSelectTime(strSelect);
-                        int ChoiceNumber = GetChoiceNumber(btUNote);
+                        int intChoiceNumber = GetChoiceNumber(btUNote);
                         if (ReceiverDataReceived != null)
                         {
-                            Log.GetInstance().WriteMessage("Output ControllerExecute：" + intStatus);
+                            Log.GetInstance().WriteMessage("Output ControllerExecute：" + commandType);
                             ReceiverDataReceived(new ReceiverCommandModel()
                             {
-                                CommandType = intStatus,
-                                ReceiverNumber = intSource,
-                                ChoiceNumber = ChoiceNumber,
+                                CommandType = commandType,
+                                ReceiverNumber = intReceiverNumber,
+                                ChoiceNumber = intChoiceNumber,
                                 ChoiceAnswer = strAnswer,
                                 ChoiceTime = intTime
                             });
@@ -784,11 +784,11 @@ namespace ThinkPenSDK
                     case ReceiverCommandType.Check:
                         if (ReceiverDataReceived != null)
                         {
-                            Log.GetInstance().WriteMessage("Output ControllerExecute：" + intStatus);
+                            Log.GetInstance().WriteMessage("Output ControllerExecute：" + commandType);
                             ReceiverDataReceived(new ReceiverCommandModel()
                             {
-                                CommandType = intStatus,
-                                ReceiverNumber = intSource
+                                CommandType = commandType,
+                                ReceiverNumber = intReceiverNumber
                             });
                         }
                         break;
@@ -863,10 +863,10 @@ namespace ThinkPenSDK
         {
             // Config packet layout: 0 = data source, 1 = mode or number code, 2 = config type, 3 =
             // channel passed to CreateNew, 4 = Channel.
-            ConfigType intSource = EnumDataConverter.GetConfigType(lstConfig[2]);
+            ConfigType configType = EnumDataConverter.GetConfigType(lstConfig[2]);
             this.configModel = null;
 
-            if (configModel != null && configModel.ConfigType == intSource)
+            if (configModel != null && configModel.ConfigType == configType)
             {
                 return;
             }
@@ -877,7 +877,7 @@ namespace ThinkPenSDK
                 // ConfigReceiver/ConfigChannel/ConfigController sends read it as the "old" values.
                 configModel = new DeviceConfigCommandModel();
                 configModel.DataType = EnumDataConverter.GetDataType(lstConfig[0]);
-                configModel.ConfigType = intSource;
+                configModel.ConfigType = configType;
                 configModel.Channel = lstConfig[4];
 
                 configModel.ConfigData = new ConfigDataModel()
