@@ -352,7 +352,7 @@ namespace ThinkPenSDK
                         // fit in two digits.
                         sbReceiver.Append(((ReceiverConfigDataModel)model.ConfigInfo).ReceiverNumber.ToString().PadLeft(2, '0'));
                         sbReceiver.Append(((ReceiverConfigDataModel)this.configModel.ConfigData).ReceiverNumber.ToString().PadLeft(2, '0'));
-                        sbReceiver.Append("02");
+                        sbReceiver.Append(CommConstant.COMDATA_CHANNEL);
                         this.SendMessage(sbReceiver.ToString());
                         break;
 
@@ -376,7 +376,7 @@ namespace ThinkPenSDK
                         // 1..99 ensuring two digits.
                         sbChannel.Append(model.ConfigInfo.Channel.ToString().PadLeft(2, '0'));
                         sbChannel.Append(this.configModel.ConfigData.Channel.ToString().PadLeft(2, '0'));
-                        sbChannel.Append("02");
+                        sbChannel.Append(CommConstant.COMDATA_CHANNEL);
                         this.SendMessage(sbChannel.ToString());
                         break;
 
@@ -403,7 +403,7 @@ namespace ThinkPenSDK
                         // Order differs from the other frames: new mode, new channel, "02", then
                         // old mode, old channel.
                         sbController.Append(model.ConfigInfo.Channel.ToString().PadLeft(2, '0'));
-                        sbController.Append("02");
+                        sbController.Append(CommConstant.COMDATA_CHANNEL);
                         sbController.Append(((ControllerConfigDataModel)this.configModel.ConfigData).ControllerMode.GetHashCode());
                         sbController.Append(this.configModel.ConfigData.Channel.ToString().PadLeft(2, '0'));
                         this.SendMessage(sbController.ToString());
@@ -572,7 +572,7 @@ namespace ThinkPenSDK
             {
                 // 255 terminates a packet. If it is absent, the same null path gives -1.
                 return btData.Select((p, index) => new { p, index })
-                             .FirstOrDefault(p => p.p == 255).index;
+                             .FirstOrDefault(p => p.p == CommConstant.COMDATA_END).index;
             }
             catch
             {
@@ -739,7 +739,7 @@ namespace ThinkPenSDK
                         {
                             // Casting a byte to an enum never throws, so undefined button values
                             // pass through unchanged. Byte 4 is read as the choice number.
-                            btn = (ReceiverButton)btUNote[3];
+                            btn = (ReceiverButton)btUNote[CommConstant.POS_BUTTON];
                         }
                         catch
                         {
@@ -756,7 +756,7 @@ namespace ThinkPenSDK
                                 CommandType = commandType,
                                 ReceiverNumber = intReceiverNumber,
                                 Button = btn,
-                                ChoiceNumber = btUNote[4]
+                                ChoiceNumber = btUNote[CommConstant.POS_NUMBER]
                             });
                         }
                         break;
@@ -805,7 +805,7 @@ namespace ThinkPenSDK
                         ex = Log.GetException(Log.NormalException.ExecuteUNoteData, ex.Message);
                         break;
                     case "GetButtonType":
-                        ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteUNoteData, ex, btUNote[3]);
+                        ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteUNoteData, ex, btUNote[CommConstant.POS_BUTTON]);
                         break;
                     case "GetUNoteType":
                         ex = Log.GetInstance().WriteException(Log.NormalException.ExecuteUNoteData, ex, btUNote[2]);
@@ -823,11 +823,11 @@ namespace ThinkPenSDK
             Log.GetInstance().WriteMessage("ExecuteWriteData...");
             try
             {
-                int intReceiverNumber = lstWrite[1];
-                int intPageIndex = lstWrite[2];
+                int intReceiverNumber = lstWrite[CommConstant.POS_WRITEID];
+                int intPageIndex = lstWrite[CommConstant.POS_WRITEPAGE];
                 // Points are 4-byte groups starting at byte 4; the final byte is excluded from the
                 // loop bound. A trailing partial group can index past the end and throw.
-                for (int i = 4; i < lstWrite.Count - 1; i += 4)
+                for (int i = CommConstant.POS_WRITEDATA; i < lstWrite.Count - 1; i += CommConstant.LEN_POINT)
                 {
                     // Each coordinate is two 7-bit digits: hi*128+lo. Example: 3,10 gives 394.
                     StylusPoint xPoint = new StylusPoint(lstWrite[i] * 128 + lstWrite[i + 1], lstWrite[i + 2] * 128 + lstWrite[i + 3]);
@@ -919,11 +919,11 @@ namespace ThinkPenSDK
 
             // Each byte is appended as decimal text with no padding, so a byte of 12 adds two
             // characters and shifts the fixed 6-character time split used below.
-            for (int i = 3; i < 9; i++)
+            for (int i = CommConstant.POS_TIME; i < CommConstant.POS_SELECT; i++)
             {
                  str += lstData[i].ToString();
             }
-            for (int j = 9; j < 15; j++)
+            for (int j = CommConstant.POS_SELECT; j < 15; j++)
             {
                 // 0 ends the answer list; bytes after it are not read.
                 if (lstData[j].ToString().Equals("0"))
@@ -940,7 +940,7 @@ namespace ThinkPenSDK
         {
             // Everything after the first six characters is the answer; shorter input gives an
             // empty answer.
-            return strSelectInfo.Length < 6 ? string.Empty : strSelectInfo.Substring(6);
+            return strSelectInfo.Length < CommConstant.LEN_MILLITIME ? string.Empty : strSelectInfo.Substring(CommConstant.LEN_MILLITIME);
         }
 
         private int GetSelectTime(string strSelectInfo)
@@ -949,7 +949,7 @@ namespace ThinkPenSDK
             {
                 // The first six characters parsed as an integer; fewer than six characters, or an
                 // overflow, gives 0.
-                return Convert.ToInt32(strSelectInfo.Substring(0, 6));
+                return Convert.ToInt32(strSelectInfo.Substring(0, CommConstant.LEN_MILLITIME));
             }
             catch
             {

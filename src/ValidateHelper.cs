@@ -9,22 +9,22 @@ namespace ThinkPenSDK
         public static Validation_Result ReveicerNumberValidation(string strSourceName, int ReveicerNumber)
         {
 
-            if (ReveicerNumber < 1)
+            if (ReveicerNumber < Constant.RECEIVER_MIN)
             {
                 return new Validation_Result()
                 {
                     IsPassed = false,
                     Error = strSourceName + "超出下限",
-                    SuggestionValue = 1
+                    SuggestionValue = Constant.RECEIVER_MIN
                 };
             }
-            else if (ReveicerNumber > 80)
+            else if (ReveicerNumber > Constant.RECEIVER_MAX)
             {
                 return new Validation_Result()
                 {
                     IsPassed = false,
                     Error = strSourceName + "超出上限",
-                    SuggestionValue = 80
+                    SuggestionValue = Constant.RECEIVER_MAX
                 };
             }
             return new Validation_Result()
@@ -39,22 +39,22 @@ namespace ThinkPenSDK
         /// </summary>
         public static Validation_Result ChannelValidation(string strSourceName, int Channel)
         {
-            if (Channel < 1)
+            if (Channel < Constant.CHANNEL_MIN)
             {
                 return new Validation_Result()
                 {
                     IsPassed = false,
                     Error = strSourceName + "超出下限",
-                    SuggestionValue = 1
+                    SuggestionValue = Constant.CHANNEL_MIN
                 };
             }
-            else if (Channel > 99)
+            else if (Channel > Constant.CHANNEL_MAX)
             {
                 return new Validation_Result()
                 {
                     IsPassed = false,
                     Error = strSourceName + "超出上限",
-                    SuggestionValue = 99
+                    SuggestionValue = Constant.CHANNEL_MAX
                 };
             }
             return new Validation_Result()
