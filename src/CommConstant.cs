@@ -7,7 +7,7 @@ namespace ThinkPenSDK
     /// </summary>
     internal static class CommConstant
     {
-        // <summary>
+        /// <summary>
         /// Controller -> PC 的无效数据码
         /// </summary>
         public const string COMDATA_INVALID = "0";

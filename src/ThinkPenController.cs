@@ -99,7 +99,7 @@ namespace ThinkPenSDK
         #region 构造函数
 
         /// <summary>
-        /// 构造函数 初始化 TPController 的新实例
+        /// 构造函数 初始化 ThinkPenController 的新实例
         /// </summary>
         public ThinkPenController()
         {
